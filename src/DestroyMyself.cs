@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// こいつをコンポーネントしてる場合はすぐに消える
+/// </summary>
+public class DestroyMyself : MonoBehaviour 
+{
+    public TitleEfect TE;
+   
+
+    private void Start()
+    {
+        // Removes this component only, not its game object, after 0.2 seconds.
+        Destroy(this, 0.2f);
+    }
+
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,227 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Draggable piece for GM_St1: it snaps into a slot named "Col…" and reports set and clear by slot
+/// number.
+/// </summary>
+public class ProCollision : MonoBehaviour
+{
+	[SerializeField]
+	GM_St1 GM;
+	Vector3 DefaultPos;		//初期位置判定用
+	Vector3 Pos;	//位置情報
+	[SerializeField]
+	GameObject[] Col;
+	int myno;	//生成順にそれぞれに数値を割り当てる変数
+	int no;		//最後にシートに入った、もしくは出たカップの生成番号
+	private Vector3 screenPoint;
+	private Vector3 offset;
+	public bool TriggerFlg;	//トリガー判定
+	private bool BtnOn;	//タッチ中
+
+	// Use this for initialization
+	void Start()
+	{
+		// The last character of the object name is the piece number, so names must end in one
+		// digit (0–9).
+		myno = int.Parse(gameObject.name.Substring((gameObject.name.Length) - 1));
+		DefaultPos = gameObject.transform.localPosition;
+	}
+	
+	//pop用
+	public void MyFirstPos()
+	{
+		StartCoroutine(MyFirstPosInit());
+	}
+	
+	//coffeノード生成されたPopupでこれを呼び出す
+	IEnumerator MyFirstPosInit()
+	{
+		//判定無し
+		collider2D.enabled = false;
+		
+		//補間の開始時刻
+		float starttime = Time.timeSinceLevelLoad;
+		// diff starts at 0, so the loop runs at least once and ends about 0.5 s later.
+		float diff = Time.timeSinceLevelLoad - starttime;
+		float interbal = 0.5f;//0.5秒
+		
+		//ゆっくりと戻す
+		if (transform.localPosition != DefaultPos)
+		{
+			while (diff <= interbal)
+			{
+				diff = Time.timeSinceLevelLoad - starttime;
+				// Lerp from the current position eases in fast and reaches DefaultPos once
+				// diff/interbal hits 1.
+				transform.localPosition = Vector3.Lerp(transform.localPosition, DefaultPos, diff / interbal);
+				
+				// no still holds the last slot touched; it is reopened and cleared on every frame
+				// of the move back.
+				Col[no].collider2D.enabled = true;
+				
+				//カップ下に配置されてるやつ
+				GM.CoffeeClear(no);
+
+				yield return null;
+			}
+			
+		}
+		
+		//排出位置を更新
+		Pos = DefaultPos;
+
+		//判定有り
+		collider2D.enabled = true;
+
+		//トリガー判定ないに変更
+		TriggerFlg = false;
+
+	}
+	
+	//=============クリック時に呼ばれる=============
+	void OnMouseDown()
+	{
+		// no is the slot from the last trigger, or 0 before any trigger has happened.
+		GM.CoffeeTap(no);	//親オブジェクトに番号を送るメソッドを実行させる
+		
+		BtnOn = true;
+
+		//クリックしたオブジェクトのpointを取得
+		Pos = gameObject.transform.localPosition;
+
+		//カメラの奥行き情報保持（Z座標）
+		screenPoint = Camera.main.WorldToScreenPoint(transform.position);
+		
+		//ドラッグ中はマウスポインタの位置をオブジェクトの位置に変換して保持
+		offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z + 1));
+		
+		//挿し込みを解除
+		//セットされてる場合
+		if (TriggerFlg)
+		{
+			//セットしたカップのトリガー判定を無くす
+			Col[no].collider2D.enabled = true;
+			
+			//カップ下に配置されてるやつ
+			GM.CoffeeClear(no);
+			
+			//トリガーを解除する
+			TriggerFlg = false;
+		}
+	}
+	
+	//「もどす」の部分
+	IEnumerator BackPos()
+	{
+
+		//当たり判定なくす
+		collider2D.enabled = false;
+
+		//補間の開始時刻
+		float starttime = Time.timeSinceLevelLoad;
+		float diff = Time.timeSinceLevelLoad - starttime;
+		float interbal = 0.5f;//0.5秒
+
+		//ゆっくりと戻す
+		while (diff <= interbal)
+		{
+			diff = Time.timeSinceLevelLoad - starttime;
+			transform.localPosition = Vector3.Lerp(transform.localPosition, Pos, diff / interbal);
+			yield return null;
+		}
+
+		//判定あり
+		collider2D.enabled = true;
+
+		// Exact float equality, so this holds only when Pos was the slot position itself.
+		if (transform.localPosition == Col[no].transform.localPosition)
+		{
+			Col[no].collider2D.enabled = false;
+			GM.CoffeeInput(no, myno);		//入れたシートの番号と、入ったカップの番号を送る
+		}
+
+	}
+
+	//====クリックやめた====
+	void OnMouseUp()
+	{
+		//ドラッグやめて、当たり判定ない場所だったら元に戻る
+		GM.CoffeeNotTap(no);	//親オブジェクトに番号を送るメソッドを実行させる
+		BtnOn = false;	//クリックやめて、補間
+
+		//セットされてなかったら戻る
+		if (!TriggerFlg)
+		{
+			// Runs when the piece ends outside any slot.
+			StartCoroutine(BackPos());
+		}
+		else
+		{
+			//セットされたらポジション変更
+			transform.localPosition = Col[no].transform.localPosition;
+
+			//挿す穴の判定が無くなる
+			Col[no].collider2D.enabled = false;
+
+			GM.CoffeeInput(no, myno);		//入れたシートの番号と、入ったカップの番号を送る
+		}
+	}
+
+	/// <summary>
+	/// Leaving the collider counts as a drop, so a fast drag that outruns the pointer ends the
+	/// drag.
+	/// </summary>
+	void OnMouseExit()
+	{
+		//ドラッグやめて領域外だったら元に戻る
+		GM.CoffeeNotTap(no);	//親オブジェクトに番号を送るメソッドを実行させる
+		BtnOn = false;	//クリックやめて、補間
+
+		//セットされてなかったら戻る
+		if (!TriggerFlg)
+		{
+			StartCoroutine(BackPos());
+		}
+		else
+		{
+			//セットされたらポジション変更
+			transform.localPosition = Col[no].transform.localPosition;
+
+			//挿す穴の判定が無くなる
+			Col[no].collider2D.enabled = false;
+
+			GM.CoffeeInput(no, myno);		//入れたシートの番号と、入ったカップの番号を送る
+		}
+	}
+
+	void OnMouseDrag()
+	{
+		if (BtnOn)
+		{
+			//x,y,zを保持
+			Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
+
+			//ワールド座標に変換し直し
+			Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
+
+			//ドラッグ中カップをマウスカーソルの位置に
+			transform.position = curPosition;
+		}
+	}
+
+	//当たり判定に入った時
+	void OnTriggerEnter2D(Collider2D c)
+	{
+		// Colliders whose names are shorter than 3 characters would throw here; slot names must
+		// start "Col" and end with one digit.
+		if (c.name.Substring(0, 3) == "Col")
+		{		//つまり当たってたらやる
+			TriggerFlg = true;			//当たり判定発生
+
+			//当たった穴の番号を取得
+			no = int.Parse(c.gameObject.name.Substring(c.gameObject.name.Length - 1));
+		}
+	}
+}
