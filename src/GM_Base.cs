@@ -7,6 +7,8 @@ using System.Collections;
 /// </summary>
 public class GM_Base : Singleton<GM_Base> {
 
+	protected const int PLAY_VOICE_OFF = 1;							// 話者番号(ボイス再生なし)
+
 	public StageGroup			stage_group;						// ステージグループ
     public GimmicGroup          gimmic_group;	            // ギミックグループ
     public GimmicItemGroup      gimmic_item_group;              // ギミックアイテムグループ

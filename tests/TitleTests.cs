@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+
+public class TitleTests : Play
+{
+    [Fact]
+    public void TitlePlaysMusicFadesOutAndAsksTheAdPackage()
+    {
+        Load("Title");
+        Assert.True(Reported("sound タイトル"));
+        Assert.False(Reported("ad package asked"));
+        Do("wait 0.35");
+        Assert.False(Obj("FeadOutBG").activeSelf);
+        Assert.True(Reported("ad package asked"));
+    }
+
+    [Fact]
+    public void StartFadesAndLoadsStageOne()
+    {
+        Load("Title");
+        Do("wait 0.5", "press Title.GoStage", "wait 0.5");
+        Assert.Equal("Title", Application.loadedLevelName);
+        Do("wait 0.6");
+        Assert.True(Reported("scene: st1") || Reported("scene st1 can't be built yet"));
+    }
+
+    [Fact]
+    public void SecondPressDuringTheFadeDoesNothing()
+    {
+        Load("Title");
+        Do("wait 0.5", "press Title.GoStageSelect", "wait 0.5", "press Title.GoStage", "wait 1");
+        Assert.Equal("StageSelect", Application.loadedLevelName);
+        Assert.False(Reported("scene: st1"));
+    }
+}
