@@ -38,6 +38,38 @@ public abstract class Play
         return Engine.Reports.Count(r => r == line);
     }
 
+    protected static GM_Base GM
+    {
+        get { return Singleton<GM_Base>.Instance; }
+    }
+
+    /// <summary>The line shown in the dialogue, or -1 when none is.</summary>
+    protected static int Line
+    {
+        get { return GM.toolB.Text.gameObject.activeSelf ? GM.toolB.OldTextNo : -1; }
+    }
+
+    /// <summary>The open close-up, or null.</summary>
+    protected static string CloseUp
+    {
+        get { return GM.gimmic_group.GimmicObj.Where(g => g.activeSelf).Select(g => g.name).FirstOrDefault(); }
+    }
+
+    /// <summary>The open item close-up, or null.</summary>
+    protected static string ItemCloseUp
+    {
+        get { return GM.gimmic_item_group.GimmicObj.Where(g => g.activeSelf).Select(g => g.name).FirstOrDefault(); }
+    }
+
+    /// <summary>Closes the dialogue a moment after it shows: the first press completes a line still typing, the second closes it.</summary>
+    protected static void Close()
+    {
+        Do("wait 0.1");
+        if (GM.toolB.TextBeeline)
+            Do("press NGUIManager.TextUnDisp");
+        Do("press NGUIManager.TextUnDisp");
+    }
+
     /// <summary>The object of that name, active or not (an active one first).</summary>
     protected static GameObject Obj(string name)
     {

@@ -266,7 +266,10 @@ public static class StageFrame
         Kit.Set(tutorial, "Tuto", tutorial.gameObject);
         var pages = new GameObject[3];
         for (int i = 0; i < pages.Length; i++)
+        {
             pages[i] = UI("TutorialPage" + i, tutorial.gameObject, 0, 0, i == 0);
+            Kit.Shown.Add(pages[i]);
+        }
         Kit.Set(tutorial, "BG", pages);
         Kit.Set(tutorial, "RightBtn", UI("TutorialRightBtn", tutorial.gameObject, 270, 0));
         Kit.Set(tutorial, "LeftBtn", UI("TutorialLeftBtn", tutorial.gameObject, -270, 0));
