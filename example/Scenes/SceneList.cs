@@ -1,4 +1,4 @@
-// The scenes the host can build, by name.
+// The scenes the host can build, by name: Title, StageSelect, and "stN" for each class StageN.
 using System;
 using UnityEngine;
 
@@ -8,7 +8,12 @@ public static class SceneList
     {
         Add("Title", TitleScene.Build);
         Add("StageSelect", StageSelectScene.Build);
-        Add("st4", Stage4.Build);
+        for (int no = 1; no <= StageSelectScene.Stages; no++)
+        {
+            Type stage = typeof(SceneList).Assembly.GetType("Stage" + no);
+            if (stage != null)
+                Add("st" + no, (Action)Delegate.CreateDelegate(typeof(Action), stage.GetMethod("Build")));
+        }
     }
 
     private static void Add(string name, Action build)
