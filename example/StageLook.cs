@@ -15,7 +15,7 @@ public static class StageLook
         if (toolB.Text.gameObject.activeSelf)
         {
             var names = toolB.NameText.Where(n => n.gameObject.activeSelf).Select(n => n.text);
-            var faces = toolB.Chara.Where(c => c.gameObject.activeSelf).Select(c => c.name + (c.GetComponent<CharaChange>().White.Equals(Kit.Get(c, "Chara") is UI2DSprite ? ((UI2DSprite)Kit.Get(c, "Chara")).color : default(Color)) ? "" : " (dark)"));
+            var faces = toolB.Chara.Where(c => c.gameObject.activeSelf).Select(c => c.name + (((UI2DSprite)Kit.Get(c, "Chara")).color.r < 1 ? " (dark)" : ""));
             s.Append("\n  text " + toolB.OldTextNo + ": " + toolB.Text.text.Replace("\n", " / "));
             s.Append("\n  speaker: " + string.Join(", ", names) + (faces.Any() ? "   portraits: " + string.Join(", ", faces) : ""));
         }
