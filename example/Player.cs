@@ -129,18 +129,17 @@ public static class Player
         Engine.Frame();
     }
 
-    /// <summary>A UI button: calls the method on the scene's active script of that type.</summary>
+    /// <summary>A UI button: calls the method on the scene's script of that type, an active one first
+    /// (a button's target may be a hidden popup's script).</summary>
     public static void Press(string target, string arg)
     {
         string[] parts = target.Split('.');
         MonoBehaviour script = null;
         foreach (var go in Engine.AllObjects())
         {
-            if (!go.activeInHierarchy)
-                continue;
             foreach (var mb in go.GetComponents<MonoBehaviour>())
-                if (mb.GetType().Name == parts[0])
-                    script = script ?? mb;
+                if (mb.GetType().Name == parts[0] && (script == null || (go.activeInHierarchy && !script.gameObject.activeInHierarchy)))
+                    script = mb;
         }
         MethodInfo method = script == null ? null : script.GetType().GetMethod(parts[1],
             BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
@@ -208,13 +207,24 @@ public static class Player
             PlayerPrefs.SetString(key, value);
     }
 
+    /// <summary>A shown object as `look` lists it: its name and its label's text; null while it is hidden or fully transparent.</summary>
+    private static string Seen(GameObject g)
+    {
+        var widget = g.GetComponent<UIWidget>();
+        var sprite = g.GetComponent<SpriteRenderer>();
+        if ((widget != null && widget.color.a <= 0) || (sprite != null && (!sprite.enabled || sprite.color.a <= 0)))
+            return null;
+        var label = g.GetComponent<UILabel>();
+        return g.name + (label != null && label.text != string.Empty ? " \"" + label.text + "\"" : "");
+    }
+
     /// <summary>What the player sees: the scene, dialogue, close-ups, items, popups and what can be tapped.</summary>
     public static string Look()
     {
         var s = new StringBuilder();
         s.Append("scene " + Application.loadedLevelName + string.Format(CultureInfo.InvariantCulture, " at {0:0.00} s", Time.timeSinceLevelLoad));
         StageLook.Describe(s);
-        var shown = Kit.Shown.Where(g => g != null && g.activeInHierarchy).Select(g => g.name).ToList();
+        var shown = Kit.Shown.Where(g => g != null && g.activeInHierarchy).Select(Seen).Where(n => n != null).ToList();
         if (shown.Count > 0)
             s.Append("\n  shown: " + string.Join(", ", shown));
         var tappable = new List<string>();

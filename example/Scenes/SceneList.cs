@@ -1,4 +1,4 @@
-// The scenes the host can build, by name: Title, StageSelect, and "stN" for each class StageN.
+// The scenes the host can build, by name: Title, StageSelect, Result, and "stN" for each class StageN.
 using System;
 using UnityEngine;
 
@@ -8,6 +8,7 @@ public static class SceneList
     {
         Add("Title", TitleScene.Build);
         Add("StageSelect", StageSelectScene.Build);
+        Add("Result", ResultScene.Build);
         for (int no = 1; no <= StageSelectScene.Stages; no++)
         {
             Type stage = typeof(SceneList).Assembly.GetType("Stage" + no);

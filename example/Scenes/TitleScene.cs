@@ -1,4 +1,4 @@
-// The "Title" scene: what its scene file holds, made in code.
+// The "Title" scene: what its scene file holds, made in code, with the card collection.
 using UnityEngine;
 
 public static class TitleScene
@@ -21,6 +21,50 @@ public static class TitleScene
             Kit.Set(effect, row, films);
         }
         Kit.Add<DestroyMyself>("Loading", root).TE = effect;
+        Cards(root);
         Kit.AdManager();
+    }
+
+    /// <summary>The card collection: MoviePopUp on its popup (it hides itself once the saved cards are shown),
+    /// the cards picture_1..3 (their colliders on once unlocked), the pictures, the picture popup and the cameras.</summary>
+    private static void Cards(GameObject root)
+    {
+        var movie = Kit.Add<MoviePopUp>("MoviePopUp", root, 320, 568, -20);
+        movie.MoviePopUpObj = movie.gameObject;
+        movie.MovieAllCollider = Kit.Obj("MovieAllCollider", movie.gameObject, 0, 0, -2);
+        Box(movie.MovieAllCollider, 640, 1136, false);
+        movie.CardSprite = new tk2dSprite[3];
+        for (int i = 0; i < 3; i++)
+        {
+            movie.CardSprite[i] = Kit.Add<tk2dSprite>("picture_" + (i + 1), movie.gameObject, -200 + 200 * i, 100, -1);
+            Box(movie.CardSprite[i].gameObject, 160, 220, false);
+        }
+        movie.MovieBtn = Kit.Add<tk2dSprite>("MovieBtn", root, 560, 80, -1);
+        Kit.Shown.Add(movie.gameObject);
+
+        movie.PictureUpObj = Kit.Obj("PictureUp", root, 320, 568, -30);
+        movie.PictureObj = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            movie.PictureObj[i] = Kit.Sprite("Picture" + (i + 1), movie.PictureUpObj).gameObject;
+            Box(movie.PictureObj[i], 600, 800, true);
+            movie.PictureObj[i].SetActive(false);
+            Kit.Shown.Add(movie.PictureObj[i]);
+        }
+        movie.PictureUpObj.SetActive(false);
+        movie.PicturePopUpObj = Kit.Add<UISprite>("PicturePopUp", root, 320, 568, -35).gameObject;
+        movie.PicturePopUpObj.SetActive(false);
+        Kit.Shown.Add(movie.PicturePopUpObj);
+
+        movie.PictureCamera = Kit.Add<Camera>("PictureCamera", root, 320, 568, -100);
+        movie.PicturePopUpCamera = Kit.Add<Camera>("PicturePopUpCamera", root, 320, 568, -100);
+    }
+
+    /// <summary>A 3D box collider, on or off.</summary>
+    private static void Box(GameObject go, float w, float h, bool on)
+    {
+        var c = go.AddComponent<Collider>();
+        c.size = new Vector2(w, h);
+        c.enabled = on;
     }
 }
