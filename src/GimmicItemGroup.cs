@@ -38,13 +38,14 @@ public class GimmicItemGroup : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reports each closed item view name to NGUIManager.
+	/// Reports each closed item view name to NGUIManager and GM_Base.
 	/// </summary>
 	public void GimmicItemUnDisp(){		
 		for (int i = 0; i < GimmicObj.Length; i++) {			
 			if(GimmicObj[i].activeSelf){
 				GimmicObj[i].SetActive(false);						
 				Singleton <NGUIManager>.Instance.GimmicItemName(GimmicObj[i].name);
+				Singleton <GM_Base>.Instance.GimmicItemUnDisp(GimmicObj[i].name);
 			}
 		}		
 	}
