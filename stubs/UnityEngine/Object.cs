@@ -115,7 +115,7 @@ namespace UnityEngine
 
         private static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name + "(Clone)", true);
+            var go = new GameObject(source.name + "(Clone)");
             go.tag = source.tag;
             go.layer = source.layer;
             go.SetActiveQuiet(source.activeSelf);
