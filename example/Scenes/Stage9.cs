@@ -1,0 +1,47 @@
+// Stage 9: the door's number keypad (0, 8, 3); the memo read through the magnifier, the compact and the clock.
+using UnityEngine;
+
+public static class Stage9
+{
+    public static void Build()
+    {
+        var gm = StageFrame.Build<GM_St9>();
+        var rooms = StageFrame.Rooms;
+        StageFrame.Gimmick("Clock", rooms[2]);
+        var item0 = StageFrame.Gimmick("Item0", rooms[3]).GetComponent<SpriteRenderer>();
+        var item2 = StageFrame.Gimmick("Item2", rooms[5]).GetComponent<SpriteRenderer>();
+        // The magnifier lies in the bottom drawer.
+        var item1 = StageFrame.Gimmick("Item1", StageFrame.CloseUps["DrawerBottom"]).GetComponent<SpriteRenderer>();
+
+        // The keypad: ten digits, delete and OK; the entered digits are children of Num.
+        var keypad = StageFrame.CloseUp("DoorTenkey");
+        var buttons = new GameObject[10];
+        for (int i = 0; i < 10; i++)
+            buttons[i] = StageFrame.Gimmick("TenkeyBtn" + i, keypad).gameObject;
+        StageFrame.Gimmick("DeleteBtn", keypad);
+        StageFrame.Gimmick("OkBtn", keypad);
+        var num = Kit.Obj("Num", keypad, 0, -100, -0.5f);
+        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
+        lamps[1].SetActive(false);
+
+        // The compact opens and shuts; the memo shows its number under the magnifier.
+        var compactUp = StageFrame.ItemCloseUp("item_compact_s");
+        var compact = new[] { StageFrame.Gimmick("Compact0", compactUp).gameObject, StageFrame.Gimmick("Compact1", compactUp).gameObject };
+        compact[1].SetActive(false);
+        var memoUp = StageFrame.ItemCloseUp("item_memo_s");
+        var memo = StageFrame.Gimmick("Memo", memoUp).gameObject;
+        var memoHint = Kit.Sprite("MemoHint", memoUp, 0, 0, -0.5f).gameObject;
+        memoHint.SetActive(false);
+
+        Kit.Set(gm, "Item", new[] { item0, item1, item2 });
+        Kit.Set(gm, "ItemMeganeObj", StageFrame.ItemCloseUp("item_mushimegane_s"));
+        Kit.Set(gm, "ItemMemoObj", memoUp);
+        Kit.Set(gm, "CompactObj", compact);
+        Kit.Set(gm, "MemoObj", memo);
+        Kit.Set(gm, "MemoHintObj", memoHint);
+        Kit.Set(gm, "DoorTenkeyObj", StageFrame.Gimmicks["DoorTenkey"].gameObject);
+        Kit.Set(gm, "Num", num);
+        Kit.Set(gm, "TenkeyBtn", buttons);
+        Kit.Set(gm, "Lamp", lamps);
+    }
+}
