@@ -354,7 +354,8 @@ public class StageFrameTests : Play
         Do("wait 2.5", "press NGUIManager." + button);
         Assert.True(Obj("SceneFead").activeSelf);
         Do("wait 0.5");
-        Assert.True(Reported("scene: " + scene) || Reported("scene " + scene + " can't be built yet"));
+        Assert.Equal(scene, Application.loadedLevelName);
+        Assert.Equal(scene == "st4" ? 2 : 1, Count("scene: " + scene));
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public class TitleTests : Play
         Do("wait 0.5", "press Title.GoStage", "wait 0.5");
         Assert.Equal("Title", Application.loadedLevelName);
         Do("wait 0.6");
-        Assert.True(Reported("scene: st1") || Reported("scene st1 can't be built yet"));
+        Assert.Equal("st1", Application.loadedLevelName);
     }
 
     [Fact]
