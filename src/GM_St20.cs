@@ -345,6 +345,7 @@ public class GM_St20 : GM_Base {
 		{
 			NicoFaceObj[0].enabled = false;
 			NicoFaceObj[1].enabled = true;
+			TextName[1].text = "にこ";
 			Singleton<NGUIManager>.Instance.TextDisp(251, 1);
 		}
 		if (OldTextNo == 251)
