@@ -70,6 +70,14 @@ public abstract class Play
         Do("press NGUIManager.TextUnDisp");
     }
 
+    /// <summary>Taps the open door, waits out the clear's fade, and checks that the clear is saved.</summary>
+    protected static void ClearsThroughTheDoor(int stage)
+    {
+        Do("tap DoorOpen", "wait 2");
+        Assert.Equal(stage, PlayerPrefs.GetInt("ClearStageNo"));
+        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
+    }
+
     /// <summary>The object of that name, active or not (an active one first).</summary>
     protected static GameObject Obj(string name)
     {

@@ -23,9 +23,8 @@ public class Stage10Tests : Play
         Do("wait 1.1", "tap PCOpen");
         Assert.Equal(169, Line);
         Close();
-        Do("press NGUIManager.StageArrow LeftBtn", "press NGUIManager.StageArrow LeftBtn", "tap DoorOpen", "wait 1.6");
-        Assert.Equal(10, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_10"));
+        Do("press NGUIManager.StageArrow LeftBtn", "press NGUIManager.StageArrow LeftBtn");
+        ClearsThroughTheDoor(10);
     }
 
     [Fact]

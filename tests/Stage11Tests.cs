@@ -38,9 +38,7 @@ public class Stage11Tests : Play
         Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow RightBtn", "tap DoorClose");
         Assert.Equal(15, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(11, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_11"));
+        ClearsThroughTheDoor(11);
     }
 
     [Fact]

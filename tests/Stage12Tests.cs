@@ -33,9 +33,7 @@ public class Stage12Tests : Play
         Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow RightBtn", "tap DoorClose");
         Assert.Equal(15, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(12, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_12"));
+        ClearsThroughTheDoor(12);
     }
 
     [Fact]

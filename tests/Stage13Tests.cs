@@ -30,9 +30,7 @@ public class Stage13Tests : Play
         Assert.Equal(5, Line);
         Assert.True(Obj("DoorOpen").activeSelf);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(13, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_13"));
+        ClearsThroughTheDoor(13);
     }
 
     [Fact]

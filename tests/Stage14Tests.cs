@@ -35,9 +35,7 @@ public class Stage14Tests : Play
         Do("wait 0.5", "press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow LeftBtn", "tap DoorClose");
         Assert.Equal(15, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(14, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_14"));
+        ClearsThroughTheDoor(14);
     }
 
     [Fact]

@@ -27,9 +27,7 @@ public class Stage15Tests : Play
         Assert.Equal(5, Line);
         Assert.True(Obj("DoorOpen").activeSelf);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(15, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_15"));
+        ClearsThroughTheDoor(15);
     }
 
     [Fact]

@@ -42,9 +42,7 @@ public class Stage16Tests : Play
         Do("tap DoorTenkey", "press NGUIManager.UseItem ItemBox0", "tap Kubomi0", "tap Kubomi1", "tap OkBtn");
         Assert.Equal(5, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(16, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_16"));
+        ClearsThroughTheDoor(16);
         Assert.True(Obj("ClearPopup").activeSelf);
     }
 

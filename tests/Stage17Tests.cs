@@ -43,9 +43,7 @@ public class Stage17Tests : Play
         Do("press NGUIManager.UseItem ItemBox1", "tap DoorClose");
         Assert.Equal(15, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(17, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_17"));
+        ClearsThroughTheDoor(17);
         Assert.True(Obj("ClearPopup").activeSelf);
     }
 

@@ -51,9 +51,7 @@ public class Stage18Tests : Play
         Do("tap OkBtn");
         Assert.Equal(5, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(18, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_18"));
+        ClearsThroughTheDoor(18);
         Assert.True(Obj("ClearPopup").activeSelf);
     }
 

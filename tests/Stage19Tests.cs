@@ -56,9 +56,7 @@ public class Stage19Tests : Play
         Do("press NGUIManager.UseItem ItemBox0", "tap DoorClose");
         Assert.Equal(15, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(19, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_19"));
+        ClearsThroughTheDoor(19);
         Assert.True(Obj("ClearPopup").activeSelf);
     }
 

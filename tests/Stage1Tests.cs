@@ -75,9 +75,7 @@ public class Stage1Tests : Play
         Lines(16, 17);
         Do("press NGUIManager.UseItem ItemBox0", "tap DoorClose");
         Assert.Equal(15, Line);
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(1, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_1"));
+        ClearsThroughTheDoor(1);
     }
 
     [Fact]

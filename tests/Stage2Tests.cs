@@ -27,9 +27,7 @@ public class Stage2Tests : Play
         Assert.Equal(5, Line);
         Assert.True(Obj("Lamp1").activeSelf);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(2, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_2"));
+        ClearsThroughTheDoor(2);
     }
 
     [Fact]

@@ -25,9 +25,7 @@ public class Stage3Tests : Play
         Keys(2, 6, 7, 1);
         Assert.Equal(5, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(3, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_3"));
+        ClearsThroughTheDoor(3);
     }
 
     [Fact]

@@ -49,9 +49,7 @@ public class Stage5Tests : Play
         Do("press NGUIManager.UseItem ItemBox0", "tap DoorClose");
         Assert.Equal(15, Line);
         Close();
-        Do("tap DoorOpen", "wait 2");
-        Assert.Equal(5, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_5"));
+        ClearsThroughTheDoor(5);
     }
 
     [Fact]

@@ -27,9 +27,8 @@ public class Stage6Tests : Play
         Close();
         Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow LeftBtn", "tap DoorPlate0");
         Assert.False(Obj("DoorOpen").activeSelf);
-        Do("tap DoorPlate1", "tap DoorOpen", "wait 1.6");
-        Assert.Equal(6, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_6"));
+        Do("tap DoorPlate1");
+        ClearsThroughTheDoor(6);
     }
 
     [Fact]

@@ -31,9 +31,7 @@ public class Stage7Tests : Play
         Close();
         Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow LeftBtn", "press NGUIManager.StageArrow LeftBtn", "tap DoorClose");
         Assert.Equal(15, Line);
-        Do("tap DoorOpen", "wait 1.6");
-        Assert.Equal(7, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_7"));
+        ClearsThroughTheDoor(7);
     }
 
     [Fact]

@@ -51,9 +51,7 @@ public class Stage8Tests : Play
         Close();
         Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow LeftBtn", "press NGUIManager.StageArrow LeftBtn", "tap DoorClose");
         Assert.Equal(15, Line);
-        Do("tap DoorOpen", "wait 1.6");
-        Assert.Equal(8, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_8"));
+        ClearsThroughTheDoor(8);
     }
 
     [Fact]

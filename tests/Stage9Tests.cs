@@ -25,9 +25,7 @@ public class Stage9Tests : Play
         Assert.Equal(5, Line);
         Assert.True(Obj("DoorOpen").activeSelf);
         Close();
-        Do("tap DoorOpen", "wait 1.6");
-        Assert.Equal(9, PlayerPrefs.GetInt("ClearStageNo"));
-        Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_9"));
+        ClearsThroughTheDoor(9);
     }
 
     [Fact]

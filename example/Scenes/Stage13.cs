@@ -15,15 +15,7 @@ public static class Stage13
         item0.collider2D.enabled = false;
 
         // Button N shows the kana of "st13_FontN" (う き こ さ ぞ ね り る ん).
-        var keypad = StageFrame.CloseUp("DoorTenkey");
-        var buttons = new GameObject[9];
-        for (int i = 0; i < 9; i++)
-            buttons[i] = StageFrame.Gimmick("TenkeyBtn" + (i + 1), keypad).gameObject;
-        StageFrame.Gimmick("DeleteBtn", keypad);
-        StageFrame.Gimmick("OkBtn", keypad);
-        var num = StageFrame.Place("Num", keypad);
-        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
-        lamps[1].SetActive(false);
+        StageFrame.DoorKeypad(gm, true, StageFrame.Numbers(1, 9));
 
         // The pipe's close-up: turning it (Pipe0 -> Pipe1) lets the memo inside be taken.
         var pipeup = StageFrame.ItemCloseUp("item_pipe_s");
@@ -38,9 +30,5 @@ public static class Stage13
         Kit.Set(gm, "ItemPipeObj", pipeup);
         Kit.Set(gm, "ItemMemoObj", StageFrame.ItemCloseUp("item_memo_face_s"));
         Kit.Set(gm, "PipeObj", new[] { pipe0, pipe1 });
-        Kit.Set(gm, "DoorTenkeyObj", StageFrame.Gimmicks["DoorTenkey"].gameObject);
-        Kit.Set(gm, "Num", num);
-        Kit.Set(gm, "TenkeyBtn", buttons);
-        Kit.Set(gm, "Lamp", lamps);
     }
 }

@@ -31,15 +31,7 @@ public static class Stage15
         item1.collider2D.enabled = false;
 
         // Button N shows the digit of "GraphicN".
-        var keypad = StageFrame.CloseUp("DoorTenkey");
-        var buttons = new GameObject[9];
-        for (int i = 0; i < 9; i++)
-            buttons[i] = StageFrame.Gimmick("TenkeyBtn" + (i + 1), keypad).gameObject;
-        StageFrame.Gimmick("DeleteBtn", keypad);
-        StageFrame.Gimmick("OkBtn", keypad);
-        var num = StageFrame.Place("Num", keypad);
-        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
-        lamps[1].SetActive(false);
+        StageFrame.DoorKeypad(gm, true, StageFrame.Numbers(1, 9));
 
         // The box's close-up: its cover comes off, and the water inside pours out when tilted.
         var boxup = StageFrame.ItemCloseUp("item_box1_s");
@@ -59,9 +51,5 @@ public static class Stage15
         Kit.Set(gm, "HoleObj", hole);
         Kit.Set(gm, "BoxCoverObj", cover);
         Kit.Set(gm, "WaterObj", water);
-        Kit.Set(gm, "DoorTenkeyObj", StageFrame.Gimmicks["DoorTenkey"].gameObject);
-        Kit.Set(gm, "Num", num);
-        Kit.Set(gm, "TenkeyBtn", buttons);
-        Kit.Set(gm, "Lamp", lamps);
     }
 }

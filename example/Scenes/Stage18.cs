@@ -25,15 +25,7 @@ public static class Stage18
             pieces[i] = StageFrame.Gimmick("Newspaper" + i, paper, -120 + 120 * (i % 3), 200 - 120 * (i / 3)).GetComponent<SpriteRenderer>();
 
         // The door keypad: kana keys 1-9 (st18_Font1..9), delete, OK, the entry and the lamps.
-        var keypad = StageFrame.CloseUp("DoorTenkey");
-        var keys = new GameObject[9];
-        for (int i = 0; i < 9; i++)
-            keys[i] = StageFrame.Gimmick("TenkeyBtn" + (i + 1), keypad).gameObject;
-        StageFrame.Gimmick("DeleteBtn", keypad);
-        StageFrame.Gimmick("OkBtn", keypad);
-        var num = Kit.Obj("Num", keypad, 0, 480);
-        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
-        lamps[1].SetActive(false);
+        StageFrame.DoorKeypad(gm, true, StageFrame.Numbers(1, 9));
 
         // The scratching switches the item close button's collider, so the button has one here.
         Kit.Box(Engine.AllObjects().First(g => g.name == "UpItemCloseBtn"), 80, 80);
@@ -42,9 +34,5 @@ public static class Stage18
         Kit.Set(gm, "ItemCoinObj", StageFrame.ItemCloseUp("item_coin_s"));
         Kit.Set(gm, "ItemNewspaperObj", new[] { paper });
         Kit.Set(gm, "NewspaperObj", pieces);
-        Kit.Set(gm, "DoorTenkeyObj", StageFrame.Gimmicks["DoorTenkey"].gameObject);
-        Kit.Set(gm, "Num", num);
-        Kit.Set(gm, "TenkeyBtn", keys);
-        Kit.Set(gm, "Lamp", lamps);
     }
 }

@@ -24,23 +24,11 @@ public static class Stage2
         StageFrame.ItemCloseUp("item_usb_s");
 
         // The door keypad: ten digits, Delete, OK; the entered digits are children of Num.
-        var keypad = StageFrame.CloseUp("DoorTenkey");
-        var buttons = new GameObject[10];
-        for (int i = 0; i < 10; i++)
-            buttons[i] = StageFrame.Gimmick("TenkeyBtn" + i, keypad).gameObject;
-        StageFrame.Gimmick("DeleteBtn", keypad);
-        StageFrame.Gimmick("OkBtn", keypad);
-        var num = Kit.Obj("Num", keypad, 0, -250);
-        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
-        lamps[1].SetActive(false);
+        StageFrame.DoorKeypad(gm, true, StageFrame.Numbers(0, 10));
 
         Kit.Set(gm, "Item", new[] { item0 });
         Kit.Set(gm, "PCUp", pcup);
         Kit.Set(gm, "PCWindow", window);
         Kit.Set(gm, "PCHint", hint);
-        Kit.Set(gm, "DoorTenkeyObj", StageFrame.Gimmicks["DoorTenkey"].gameObject);
-        Kit.Set(gm, "Num", num);
-        Kit.Set(gm, "TenkeyBtn", buttons);
-        Kit.Set(gm, "Lamp", lamps);
     }
 }

@@ -34,15 +34,7 @@ public static class Stage3
         Kit.Sprite("Metal2671", metal, 0, 0, -1);
 
         // The door keypad: ten digits, Delete, OK; the entered digits are children of Num.
-        var keypad = StageFrame.CloseUp("DoorTenkey");
-        var buttons = new GameObject[10];
-        for (int i = 0; i < 10; i++)
-            buttons[i] = StageFrame.Gimmick("TenkeyBtn" + i, keypad).gameObject;
-        StageFrame.Gimmick("DeleteBtn", keypad);
-        StageFrame.Gimmick("OkBtn", keypad);
-        var num = Kit.Obj("Num", keypad, 0, -250);
-        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
-        lamps[1].SetActive(false);
+        StageFrame.DoorKeypad(gm, true, StageFrame.Numbers(0, 10));
 
         Kit.Set(gm, "Item", new[] { item0, item1 });
         Kit.Set(gm, "VaseObj", vase);
@@ -52,9 +44,5 @@ public static class Stage3
         Kit.Set(gm, "ItemFishingRod", rodup);
         Kit.Set(gm, "ItemYarn", yarnup);
         Kit.Set(gm, "ItemMetal", metal);
-        Kit.Set(gm, "DoorTenkeyObj", StageFrame.Gimmicks["DoorTenkey"].gameObject);
-        Kit.Set(gm, "Num", num);
-        Kit.Set(gm, "TenkeyBtn", buttons);
-        Kit.Set(gm, "Lamp", lamps);
     }
 }

@@ -19,22 +19,11 @@ public static class Stage4
         foreach (var s in sheets)
             s.enabled = false;
 
-        var keypad = StageFrame.CloseUp("DoorTenkey");
-        var buttons = new GameObject[4];
-        string[] marks = { "T", "L", "R", "B" };
-        for (int i = 0; i < 4; i++)
-            buttons[i] = StageFrame.Gimmick("TenkeyBtn" + marks[i], keypad).gameObject;
-        StageFrame.Gimmick("DeleteBtn", keypad);
-        StageFrame.Gimmick("OkBtn", keypad);
-        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
-        lamps[1].SetActive(false);
+        StageFrame.DoorKeypad(gm, false, "T", "L", "R", "B");
 
         Kit.Set(gm, "Item", new[] { item0 });
         Kit.Set(gm, "ClockObj", clock);
         Kit.Set(gm, "ItemSheet", StageFrame.ItemCloseUp("item_sheet_s"));
         Kit.Set(gm, "HintSheetObj", sheets);
-        Kit.Set(gm, "DoorTenkeyObj", StageFrame.Gimmicks["DoorTenkey"].gameObject);
-        Kit.Set(gm, "TenkeyBtn", buttons);
-        Kit.Set(gm, "Lamp", lamps);
     }
 }

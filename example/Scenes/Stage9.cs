@@ -14,15 +14,7 @@ public static class Stage9
         var item1 = StageFrame.Gimmick("Item1", StageFrame.CloseUps["DrawerBottom"]).GetComponent<SpriteRenderer>();
 
         // The keypad: ten digits, delete and OK; the entered digits are children of Num.
-        var keypad = StageFrame.CloseUp("DoorTenkey");
-        var buttons = new GameObject[10];
-        for (int i = 0; i < 10; i++)
-            buttons[i] = StageFrame.Gimmick("TenkeyBtn" + i, keypad).gameObject;
-        StageFrame.Gimmick("DeleteBtn", keypad);
-        StageFrame.Gimmick("OkBtn", keypad);
-        var num = Kit.Obj("Num", keypad, 0, -100, -0.5f);
-        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
-        lamps[1].SetActive(false);
+        StageFrame.DoorKeypad(gm, true, StageFrame.Numbers(0, 10));
 
         // The compact opens and shuts; the memo shows its number under the magnifier.
         var compactUp = StageFrame.ItemCloseUp("item_compact_s");
@@ -39,9 +31,5 @@ public static class Stage9
         Kit.Set(gm, "CompactObj", compact);
         Kit.Set(gm, "MemoObj", memo);
         Kit.Set(gm, "MemoHintObj", memoHint);
-        Kit.Set(gm, "DoorTenkeyObj", StageFrame.Gimmicks["DoorTenkey"].gameObject);
-        Kit.Set(gm, "Num", num);
-        Kit.Set(gm, "TenkeyBtn", buttons);
-        Kit.Set(gm, "Lamp", lamps);
     }
 }

@@ -96,6 +96,35 @@ public static class StageFrame
         return g;
     }
 
+    /// <summary>The door keypad's close-up: TenkeyBtn + each key, Delete, OK, the two lamps (the second,
+    /// lit by the right code, off) and, where the stage shows the entry, Num under the keys. Sets the
+    /// stage's DoorTenkeyObj, TenkeyBtn, Lamp (and Num) fields.</summary>
+    public static void DoorKeypad(GM_Base gm, bool num, params string[] keys)
+    {
+        var keypad = CloseUp("DoorTenkey");
+        var buttons = new GameObject[keys.Length];
+        for (int i = 0; i < keys.Length; i++)
+            buttons[i] = Gimmick("TenkeyBtn" + keys[i], keypad).gameObject;
+        Gimmick("DeleteBtn", keypad);
+        Gimmick("OkBtn", keypad);
+        var lamps = new[] { Kit.Obj("Lamp0", keypad, -60, -400), Kit.Obj("Lamp1", keypad, 60, -400) };
+        lamps[1].SetActive(false);
+        if (num)
+            Kit.Set(gm, "Num", Kit.Obj("Num", keypad, 0, -250));
+        Kit.Set(gm, "DoorTenkeyObj", Gimmicks["DoorTenkey"].gameObject);
+        Kit.Set(gm, "TenkeyBtn", buttons);
+        Kit.Set(gm, "Lamp", lamps);
+    }
+
+    /// <summary>The keys "first" .. "first + count - 1".</summary>
+    public static string[] Numbers(int first, int count)
+    {
+        var keys = new string[count];
+        for (int i = 0; i < count; i++)
+            keys[i] = (first + i).ToString();
+        return keys;
+    }
+
     /// <summary>An object at the next free place of its room or close-up: five a row, 120 apart.</summary>
     public static GameObject Place(string name, GameObject parent, float? x = null, float? y = null, float z = -1)
     {
