@@ -70,6 +70,18 @@ public abstract class Play
         Do("press NGUIManager.TextUnDisp");
     }
 
+    /// <summary>Selects the key in its slot, makes the moves to the door, opens it with the key (line 15)
+    /// and goes through it.</summary>
+    protected static void KeyOpensTheDoor(int stage, string slot, params string[] moves)
+    {
+        Do("press NGUIManager.UseItem " + slot);
+        Do(moves);
+        Do("tap DoorClose");
+        Assert.Equal(15, Line);
+        Close();
+        ClearsThroughTheDoor(stage);
+    }
+
     /// <summary>Taps the open door, waits out the clear's fade, and checks that the clear is saved.</summary>
     protected static void ClearsThroughTheDoor(int stage)
     {

@@ -35,10 +35,7 @@ public class Stage11Tests : Play
         Close();
         Assert.Equal(17, Line);
         Close();
-        Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow RightBtn", "tap DoorClose");
-        Assert.Equal(15, Line);
-        Close();
-        ClearsThroughTheDoor(11);
+        KeyOpensTheDoor(11, "ItemBox0", "press NGUIManager.StageArrow RightBtn");
     }
 
     [Fact]

@@ -30,10 +30,7 @@ public class Stage12Tests : Play
         Close();
         Assert.Equal(17, Line);
         Close();
-        Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow RightBtn", "tap DoorClose");
-        Assert.Equal(15, Line);
-        Close();
-        ClearsThroughTheDoor(12);
+        KeyOpensTheDoor(12, "ItemBox0", "press NGUIManager.StageArrow RightBtn");
     }
 
     [Fact]

@@ -40,10 +40,7 @@ public class Stage17Tests : Play
         Assert.Equal(16, Line);
         Close();
         Room("LeftBtn", 2);
-        Do("press NGUIManager.UseItem ItemBox1", "tap DoorClose");
-        Assert.Equal(15, Line);
-        Close();
-        ClearsThroughTheDoor(17);
+        KeyOpensTheDoor(17, "ItemBox1");
         Assert.True(Obj("ClearPopup").activeSelf);
     }
 

@@ -53,10 +53,7 @@ public class Stage19Tests : Play
         Assert.Equal(16, Line);
         Close();
         Room("LeftBtn", 2);
-        Do("press NGUIManager.UseItem ItemBox0", "tap DoorClose");
-        Assert.Equal(15, Line);
-        Close();
-        ClearsThroughTheDoor(19);
+        KeyOpensTheDoor(19, "ItemBox0");
         Assert.True(Obj("ClearPopup").activeSelf);
     }
 

@@ -73,9 +73,7 @@ public class Stage1Tests : Play
         Rubble();
         Assert.Equal("item_key_s", ItemCloseUp);
         Lines(16, 17);
-        Do("press NGUIManager.UseItem ItemBox0", "tap DoorClose");
-        Assert.Equal(15, Line);
-        ClearsThroughTheDoor(1);
+        KeyOpensTheDoor(1, "ItemBox0");
     }
 
     [Fact]

@@ -46,10 +46,7 @@ public class Stage5Tests : Play
         Close();
         Close();
         Room("LeftBtn", 3);
-        Do("press NGUIManager.UseItem ItemBox0", "tap DoorClose");
-        Assert.Equal(15, Line);
-        Close();
-        ClearsThroughTheDoor(5);
+        KeyOpensTheDoor(5, "ItemBox0");
     }
 
     [Fact]

@@ -29,9 +29,7 @@ public class Stage7Tests : Play
         Assert.Equal(16, Line);
         Close();
         Close();
-        Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow LeftBtn", "press NGUIManager.StageArrow LeftBtn", "tap DoorClose");
-        Assert.Equal(15, Line);
-        ClearsThroughTheDoor(7);
+        KeyOpensTheDoor(7, "ItemBox0", "press NGUIManager.StageArrow LeftBtn", "press NGUIManager.StageArrow LeftBtn");
     }
 
     [Fact]

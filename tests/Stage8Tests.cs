@@ -49,9 +49,7 @@ public class Stage8Tests : Play
         Assert.Equal(16, Line);
         Close();
         Close();
-        Do("press NGUIManager.UseItem ItemBox0", "press NGUIManager.StageArrow LeftBtn", "press NGUIManager.StageArrow LeftBtn", "tap DoorClose");
-        Assert.Equal(15, Line);
-        ClearsThroughTheDoor(8);
+        KeyOpensTheDoor(8, "ItemBox0", "press NGUIManager.StageArrow LeftBtn", "press NGUIManager.StageArrow LeftBtn");
     }
 
     [Fact]
