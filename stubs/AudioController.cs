@@ -11,7 +11,7 @@ public class AudioCategory
 public static class AudioController
 {
     internal static readonly HashSet<string> playing = new HashSet<string>();
-    private static readonly Dictionary<string, AudioCategory> categories = new Dictionary<string, AudioCategory>();
+    internal static readonly Dictionary<string, AudioCategory> categories = new Dictionary<string, AudioCategory>();
 
     public static void Play(string audioID)
     {

@@ -60,6 +60,7 @@ namespace UnityEngine
             Exceptions.Clear();
             PlayerPrefs.DeleteAll();
             AudioController.playing.Clear();
+            AudioController.categories.Clear();
             Resources.cache.Clear();
             random = new System.Random(0);
             pendingLevel = null;
