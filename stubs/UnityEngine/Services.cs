@@ -136,11 +136,6 @@ namespace UnityEngine
             Engine.Report("saved " + key + " = \"" + value + "\"");
         }
 
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
         public static void DeleteAll()
         {
             values.Clear();
@@ -230,11 +225,6 @@ namespace UnityEngine
         /// <summary>The default clip's name.</summary>
         public string clip = string.Empty;
         public string playing = string.Empty;
-
-        public bool isPlaying
-        {
-            get { return playing != string.Empty; }
-        }
 
         public void Play()
         {
