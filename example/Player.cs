@@ -207,7 +207,7 @@ public static class Player
             PlayerPrefs.SetString(key, value);
     }
 
-    /// <summary>A shown object as `look` lists it: its name and its label's text; null while it is hidden or fully transparent.</summary>
+    /// <summary>A shown object as `look` lists it: its name and its label's text (or its child label's, as the cut-in's title); null while it is hidden or fully transparent.</summary>
     private static string Seen(GameObject g)
     {
         var widget = g.GetComponent<UIWidget>();
@@ -215,6 +215,8 @@ public static class Player
         if ((widget != null && widget.color.a <= 0) || (sprite != null && (!sprite.enabled || sprite.color.a <= 0)))
             return null;
         var label = g.GetComponent<UILabel>();
+        for (int i = 0; label == null && i < g.transform.childCount; i++)
+            label = g.transform.GetChild(i).GetComponent<UILabel>();
         return g.name + (label != null && label.text != string.Empty ? " \"" + label.text + "\"" : "");
     }
 

@@ -1,4 +1,4 @@
-// What `look` prints of a stage scene: the dialogue and its speaker, open close-ups and the item slots.
+// What `look` prints of a stage scene: the dialogue and its speaker, the room, the stage number, open close-ups and the item slots.
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -20,6 +20,10 @@ public static class StageLook
             s.Append("\n  speaker: " + string.Join(", ", names) + (faces.Any() ? "   portraits: " + string.Join(", ", faces) : ""));
         }
         s.Append("\n  room " + toolB.StageState);
+        var number = (NoChange)Object.FindObjectOfType(typeof(NoChange));
+        var digits = number == null ? null : ((UISprite[])Kit.Get(number, "Nums")).Where(n => n.gameObject.activeInHierarchy).Select(n => n.spriteName);
+        if (digits != null && digits.Any())
+            s.Append("\n  stage number " + string.Concat(digits));
         var up = gm.gimmic_group.GimmicObj.Where(g => g != null && g.activeSelf).Select(g => g.name).ToList();
         var itemup = gm.gimmic_item_group.GimmicObj.Where(g => g != null && g.activeSelf).Select(g => g.name).ToList();
         if (up.Count > 0)

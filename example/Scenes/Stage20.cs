@@ -1,4 +1,5 @@
 // Stage 20: the story from line 216, the rescue puzzle (pieces 1-4 onto Col0-3) and the two endings.
+using System.Linq;
 using UnityEngine;
 
 public static class Stage20
@@ -117,6 +118,8 @@ public static class Stage20
             Kit.Box(endbtn[i].gameObject, 200, 80, false);
         }
         Kit.Shown.AddRange(new[] { key, rescue, question, flowers[0].gameObject, flowers[1].gameObject });
+        // The endings: shown once the code has faded them in.
+        Kit.Shown.AddRange(logos.Select(l => l.gameObject).Concat(texts.Select(t => t.gameObject)).Concat(endbtn.Select(b => b.gameObject)));
 
         Kit.Set(gm, "Toolbar_TObj", GameObject.FindGameObjectWithTag("Toolbar_T"));
         Kit.Set(gm, "St20FeadBG", feadbg);
