@@ -130,7 +130,8 @@ public static class Player
     }
 
     /// <summary>A UI button: calls the method on the scene's script of that type, an active one first
-    /// (a button's target may be a hidden popup's script).</summary>
+    /// (a button's target may be a hidden popup's script), while the scene's button for it, if it has
+    /// one, is shown and enabled.</summary>
     public static void Press(string target, string arg)
     {
         string[] parts = target.Split('.');
@@ -149,7 +150,13 @@ public static class Player
             Engine.Report("there is no button " + target + (arg == null ? "" : " " + arg));
             return;
         }
-        Engine.Report("press " + target + (arg == null ? "" : " " + arg));
+        string key = target + (arg == null ? "" : " " + arg);
+        if (!Kit.Pressable(key))
+        {
+            Engine.Report(key + " can't be pressed now");
+            return;
+        }
+        Engine.Report("press " + key);
         try
         {
             method.Invoke(script, arg == null ? null : new object[] { arg });

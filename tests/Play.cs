@@ -20,12 +20,14 @@ public abstract class Play
         Engine.Frame();
     }
 
-    /// <summary>Runs the commands and checks that no script threw.</summary>
+    /// <summary>Runs the commands and checks that no script threw and that each press found its button shown.</summary>
     protected static void Do(params string[] commands)
     {
+        int from = Engine.Reports.Count;
         foreach (var c in commands)
             Assert.True(Player.Run(c), c);
         Assert.Empty(Engine.Exceptions);
+        Assert.DoesNotContain(Engine.Reports.Skip(from), r => r.EndsWith("can't be pressed now"));
     }
 
     protected static bool Reported(string line)

@@ -8,6 +8,14 @@ public class ResultTests : Play
     // The Normal cutscenes, each ended by its clip's event, up to the route's first cutscene.
     private static readonly string[] Intro = { "wait 1.1", "event Normal0 AnimationEnd", "wait 2.5", "event Normal1 AnimationEnd", "wait 9", "event Normal3 AnimationEnd", "wait 2.5" };
 
+    /// <summary>Plays the bad route until its buttons are tappable.</summary>
+    private static void ToButtons()
+    {
+        Load("Result");
+        Do(Intro);
+        Do("event Bad0 TextStart", "wait 62.5", "event Bad1 ShootStart", "event Bad1 AnimationEnd", "wait 22.5");
+    }
+
     private static string Text
     {
         get { return Obj("Text").activeSelf ? Obj("Text").GetComponent<UILabel>().text : null; }
@@ -75,9 +83,9 @@ public class ResultTests : Play
     }
 
     [Fact]
-    public void TrueRouteWaitsForEachEventUpToTheReview()
+    public void TrueRouteWaitsForEachEventUpToTheReviewWhichIsSavedDoneAndOpened()
     {
-        Do("pref AllClear True");
+        Do("pref AllClear True", "pref reviewurl http://r");
         Load("Result");
         Do(Intro);
         Do("event True0 TextStart", "wait 58.5");
@@ -90,6 +98,8 @@ public class ResultTests : Play
         Do("event True1 TrueTextEnd", "wait 7.6");
         Assert.Equal(1, Alpha("Logo0"));
         Assert.True(Obj("ReviewPopUp").activeSelf);
+        Do("press Result.ReviewPush");
+        InOrder("sound ボタン", "saved ReviewFin = \"Fin\"", "open URL http://r");
         Do("press Result.ReviewPopUpUnDisp");
         Assert.False(Obj("ReviewPopUp").activeSelf);
     }
@@ -111,27 +121,12 @@ public class ResultTests : Play
     }
 
     [Fact]
-    public void ReviewIsSavedDoneAndOpened()
-    {
-        Do("pref reviewurl http://r");
-        Load("Result");
-        Do("press Result.ReviewPush");
-        InOrder("sound ボタン", "saved ReviewFin = \"Fin\"", "open URL http://r");
-    }
-
-    [Fact]
-    public void LineOpensTheEscapedTextWithTheLink()
+    public void LineOpensTheEscapedTextWithTheLinkAndTweetOnlySounds()
     {
         Do("pref lineurl http://l");
-        Load("Result");
+        ToButtons();
         Do("press Result.BtnLinePush");
         Assert.True(Reported("open URL http://line.me/R/msg/text/?%e3%80%8e%e8%ac%8e%e8%a7%a3%e3%81%8d%e6%8e%a2%e5%81%b5%e3%80%8f%e2%86%92http%3a%2f%2fl"));
-    }
-
-    [Fact]
-    public void TweetButtonOnlySounds()
-    {
-        Load("Result");
         Do("press Result.BtnTweetPush");
         Assert.Equal("sound ボタン", Engine.Reports.Last());
     }
@@ -139,8 +134,8 @@ public class ResultTests : Play
     [Fact]
     public void SceneChangeFadesThenLoads()
     {
-        Load("Result");
-        Do("wait 1.1", "press Result.SceneChange Title", "wait 0.4");
+        ToButtons();
+        Do("press Result.SceneChange Title", "wait 0.4");
         Assert.Equal("Result", Application.loadedLevelName);
         Do("wait 0.2");
         Assert.Equal("Title", Application.loadedLevelName);

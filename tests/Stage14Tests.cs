@@ -50,7 +50,7 @@ public class Stage14Tests : Play
         Do("tap Drawer0");
         Assert.Equal(4, Line);
         Assert.Equal("ShelfTenkey", CloseUp);
-        Do("press NGUIManager.GimmicUnDisp");
+        Close();
         Assert.Equal("DrawerShelf", CloseUp);
         Assert.False(Obj("DrawerOpen0").activeSelf);
     }
@@ -59,7 +59,8 @@ public class Stage14Tests : Play
     public void TheSharpenedPencilRubsTheHintOntoTheMemo()
     {
         Lock();
-        Do("press NGUIManager.GimmicUnDisp", "tap Drawer2", "tap Item2");
+        Close();
+        Do("tap Drawer2", "tap Item2");
         Assert.Equal(186, Line);
         Close();
         Close();

@@ -71,7 +71,8 @@ public class Stage9Tests : Play
         Close();
         Do("press NGUIManager.UseItem ItemBox1", "press NGUIManager.UseItem ItemBox1", "tap Compact0");
         Assert.Equal(159, Line);
-        Do("press NGUIManager.GimmicItemUnDisp", "press NGUIManager.StageArrow LeftBtn", "tap Clock");
+        Close();
+        Do("press NGUIManager.StageArrow LeftBtn", "tap Clock");
         Assert.Equal(165, Line);
     }
 }

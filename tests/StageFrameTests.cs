@@ -50,7 +50,7 @@ public class StageFrameTests : Play
     }
 
     [Fact]
-    public void DoorKeypadOpensItsCloseUpAndTheCloseButtonClosesIt()
+    public void DoorKeypadOpensItsCloseUpAndClosingItsLineClosesIt()
     {
         Start();
         Do("tap DoorTenkey");
@@ -58,13 +58,10 @@ public class StageFrameTests : Play
         Assert.Equal("DoorTenkey", CloseUp);
         Close();
         Assert.Null(CloseUp);
-        Do("tap DoorTenkey", "press NGUIManager.GimmicUnDisp");
-        Assert.Null(CloseUp);
-        Assert.Equal("", GM.GimmicName);
     }
 
     [Fact]
-    public void DrawersOpenAndCloseAndTheBottomReturnsToTheShelf()
+    public void DrawersOpenAndCloseAndTheBottomReturnsToTheShelfWhoseCloseButtonClosesIt()
     {
         Start();
         Room(1);
@@ -83,8 +80,9 @@ public class StageFrameTests : Play
         Close();
         Assert.Equal("DrawerShelf", CloseUp);
         Assert.Equal("DrawerShelf", GM.GimmicName);
-        Do("tap DrawerBottom", "press NGUIManager.GimmicUnDisp");
-        Assert.Equal("DrawerShelf", CloseUp);
+        Do("press NGUIManager.GimmicUnDisp");
+        Assert.Null(CloseUp);
+        Assert.Equal("", GM.GimmicName);
     }
 
     [Fact]
@@ -157,7 +155,7 @@ public class StageFrameTests : Play
     }
 
     [Fact]
-    public void ItemIsPickedUpSelectedExaminedAndDeselected()
+    public void ItemIsPickedUpLockedUntilItsLinesCloseThenSelectedExaminedAndDeselected()
     {
         Start();
         Room(5);
@@ -167,6 +165,9 @@ public class StageFrameTests : Play
         Assert.Equal("item_sheet_s", ItemCloseUp);
         Assert.Equal(34, Line);
         Assert.False(GM.toolT.UseItemBox[0].collider2D.enabled);
+        Player.Run("press NGUIManager.UseItem ItemBox0");
+        Assert.True(Reported("NGUIManager.UseItem ItemBox0 can't be pressed now"));
+        Assert.False(GM.toolT.ItemPushFlg[0]);
         Close();
         Assert.Equal("item_sheet_s", ItemCloseUp);
         Assert.Equal(35, Line);
@@ -280,11 +281,11 @@ public class StageFrameTests : Play
         Start("hash abc", "adenable adoff");
         Assert.True(Reported("web view loads http://127.0.0.1//hint.php?os=android&stage=4&adenable=adoff"));
         Assert.True(Reported("web view margins 0,136,0,0"));
-        Do("press NGUIManager.MenuDisp", "press NGUIManager.MenuUnDisp", "press NGUIManager.HintDisp");
+        Do("press NGUIManager.MenuDisp", "press NGUIManager.HintDisp");
         Assert.True(Obj("HintPanel").activeSelf);
         Assert.True(Obj("HintCollider").activeSelf);
         Assert.False(Obj("MenuCloseBtn").activeSelf);
-        Assert.DoesNotContain("下段バナー", Singleton<AdManager>.Instance.Banners);
+        Assert.Equal(2, Count("ad: banner hidden 下段バナー"));
         Assert.True(Reported("post http://127.0.0.1/hint_update.php hash=abc&os=1"));
         Assert.True(Reported("web view shown"));
         Do("press NGUIManager.HintUnDisp");
@@ -298,8 +299,8 @@ public class StageFrameTests : Play
     public void HintInACloseUpSwapsTheCloseUpBanner()
     {
         Start();
-        Do("tap DoorTenkey", "press NGUIManager.HintDisp");
-        Assert.True(Reported("ad: banner hidden アップ画面バナー"));
+        Do("tap DoorTenkey", "press NGUIManager.MenuDisp", "press NGUIManager.HintDisp");
+        Assert.Equal(2, Count("ad: banner hidden アップ画面バナー"));
         Do("press NGUIManager.HintUnDisp");
         Assert.Contains("アップ画面バナー", Singleton<AdManager>.Instance.Banners);
     }
@@ -383,7 +384,7 @@ public class StageFrameTests : Play
     public void ShareAndSupportButtonsOpenTheirPages()
     {
         Start("lineurl http://x.example/", "reviewurl market://review");
-        Do("press NGUIManager.BtnReportPush", "press NGUIManager.MoreAppBtnPush", "press NGUIManager.BtnLinePush", "press NGUIManager.ReviewPush");
+        Do("press NGUIManager.MenuDisp", "press NGUIManager.BtnReportPush", "press NGUIManager.MoreAppBtnPush", "press NGUIManager.BtnLinePush", "press NGUIManager.ReviewPush");
         Assert.True(Reported("open URL mailto:support@studio.example?subject=" + WWW.EscapeURL("謎解き探偵：不具合報告").Replace("+", "%20") + "ver101"));
         Assert.True(Reported("ad: more apps"));
         Assert.True(Reported("open URL http://line.me/R/msg/text/?" + WWW.EscapeURL("『謎解き探偵』→http://x.example/")));

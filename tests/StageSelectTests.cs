@@ -21,11 +21,16 @@ public class StageSelectTests : Play
     }
 
     [Fact]
-    public void WithNoClearsOnlyStageOneIsSelectable()
+    public void WithNoClearsOnlyStageOneCanBeChosen()
     {
         Load("StageSelect");
         Assert.True(Selectable(1));
         Assert.False(Selectable(2));
+        Do("wait 0.5");
+        Player.Run("press StageSelect.SelectSecene st9");
+        Assert.True(Reported("StageSelect.SelectSecene st9 can't be pressed now"));
+        Do("press StageSelect.SelectSecene st1", "wait 0.2");
+        Assert.Equal("st1", Application.loadedLevelName);
     }
 
     [Fact]

@@ -49,12 +49,14 @@ public static class ResultScene
         }
         Kit.Set(result, "Logo", logos);
         string[] names = { "TweetBtn", "LineBtn", "TitleBtn" };
+        string[] methods = { "Result.BtnTweetPush", "Result.BtnLinePush", "Result.SceneChange" };
         var buttons = new UI2DSprite[3];
         for (int i = 0; i < 3; i++)
         {
             buttons[i] = Kit.Add<UI2DSprite>(names[i], root, 160 + 160 * i, 300, -3);
             buttons[i].color = new Color(1, 1, 1, 0);
             Kit.Box(buttons[i].gameObject, 120, 80, false);
+            Kit.Button(buttons[i].gameObject, methods[i], i == 2 ? "Title" : null);
             Kit.Shown.Add(buttons[i].gameObject);
         }
         Kit.Set(result, "Btn", buttons);
@@ -66,8 +68,8 @@ public static class ResultScene
         Kit.Shown.Add(result.Text.gameObject);
         Kit.Shown.Add(result.TextBG.gameObject);
 
-        Kit.Set(result, "ReviewPopUp", PopUp(root, "ReviewPopUp", "ReviewBtn", "ReviewCloseBtn"));
-        Kit.Set(result, "BadPopUp", PopUp(root, "BadPopUp", "PopupCloseBtn"));
+        Kit.Set(result, "ReviewPopUp", PopUp(root, "ReviewPopUp", "ReviewBtn", "ReviewPush", "ReviewCloseBtn", "ReviewPopUpUnDisp"));
+        Kit.Set(result, "BadPopUp", PopUp(root, "BadPopUp", "PopupCloseBtn", "PopupUnDisp"));
         Kit.AdManager();
     }
 
@@ -88,14 +90,16 @@ public static class ResultScene
         return cuts;
     }
 
-    /// <summary>A hidden popup with its buttons side by side.</summary>
+    /// <summary>A hidden popup with its buttons side by side, each given as its name and Result's method.</summary>
     private static GameObject PopUp(GameObject root, string name, params string[] buttons)
     {
         var popup = Kit.Add<UISprite>(name, root, 320, 568, -6).gameObject;
-        for (int i = 0; i < buttons.Length; i++)
+        int count = buttons.Length / 2;
+        for (int i = 0; i < count; i++)
         {
-            var button = Kit.Add<UISprite>(buttons[i], popup, 200 * i - 100 * (buttons.Length - 1), -150, -1);
+            var button = Kit.Add<UISprite>(buttons[2 * i], popup, 200 * i - 100 * (count - 1), -150, -1);
             Kit.Box(button.gameObject, 160, 80);
+            Kit.Button(button.gameObject, "Result." + buttons[2 * i + 1]);
         }
         popup.SetActive(false);
         Kit.Shown.Add(popup);

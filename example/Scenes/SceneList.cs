@@ -22,6 +22,7 @@ public static class SceneList
         Engine.Scenes[name] = () =>
         {
             Kit.Shown.Clear();
+            Kit.Buttons.Clear();
             build();
         };
     }

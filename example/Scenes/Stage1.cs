@@ -84,7 +84,7 @@ public static class Stage1
         }
         GameObject.Find("Tutorial").SetActive(false);
 
-        // The stage's own UI: the fading cover, the letter pages and the tutorial pages.
+        // The stage's own UI: the fading cover, the letter pages and the tutorial pages, with their buttons.
         var feadbg = Kit.Add<UISprite>("St1FeadBG", root, 320, 568);
         feadbg.gameObject.layer = StageFrame.UILayer;
         feadbg.color = new Color(0, 0, 0, 1);
@@ -94,6 +94,12 @@ public static class Stage1
             letters[i] = UI("LetterPage" + i, root, false);
         var tuto = UI("St1Tuto", root, false);
         var tutos = new[] { tuto, UI("St1TutoPage0", tuto, true), UI("St1TutoPage1", tuto, false) };
+        Kit.Button(UI("LetterNextBtn", letters[0], true), "GM_St1.LetterNext");
+        Kit.Button(UI("LetterBackBtn", letters[1], true), "GM_St1.LetterBack");
+        Kit.Button(UI("LetterCloseBtn", letters[1], true), "GM_St1.LetterTextClose");
+        Kit.Button(UI("TutoRightBtn", tuto, true), "GM_St1.TutoArrow", "RightBtn");
+        Kit.Button(UI("TutoLeftBtn", tuto, true), "GM_St1.TutoArrow", "LeftBtn");
+        Kit.Button(UI("TutoCloseBtn", tuto, true), "GM_St1.TutoClose");
 
         coffee.SetActive(false);
         question.SetActive(false);

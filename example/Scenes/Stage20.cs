@@ -116,6 +116,7 @@ public static class Stage20
             endbtn[i].gameObject.layer = StageFrame.UILayer;
             endbtn[i].color = new Color(1, 1, 1, 0);
             Kit.Box(endbtn[i].gameObject, 200, 80, false);
+            Kit.Button(endbtn[i].gameObject, i == 0 ? "NGUIManager.SceneHome" : "NGUIManager.SceneNext");
         }
         Kit.Shown.AddRange(new[] { key, rescue, question, flowers[0].gameObject, flowers[1].gameObject });
         // The endings: shown once the code has faded them in.

@@ -1,6 +1,6 @@
 // The frame that every stage scene ("st1".."st21") holds: game manager, camera, input, the six
 // rooms, close-ups, item close-ups, toolbars with item slots, dialogue, menu, hint, clear popup,
-// chapter cut-in, stage number and tutorial. Each stage's builder adds its own objects with the
+// chapter cut-in, stage number and tutorial, with the UI buttons that `press` stands for. Each stage's builder adds its own objects with the
 // helpers here. Layout: the screen is 640 x 1136; the shown room sits at (320, 600); the other
 // rooms lie off the screen to the right. Each tappable object has its own place; a close-up
 // covers the room behind it.
@@ -207,15 +207,20 @@ public static class StageFrame
             boxes[i] = UI<UISprite>("ItemBox" + i, top, -250 + 100 * i, 0);
             boxes[i].spriteName = "item_box_off";
             Kit.Box(boxes[i].gameObject, 90, 90);
+            Kit.Button(boxes[i].gameObject, "NGUIManager.UseItem", "ItemBox" + i);
             icons[i] = UI<UISprite>("ItemIcon" + i, boxes[i].gameObject, 0, 0);
             icons[i].enabled = false;
         }
         toolT.UseItemBox = boxes;
         toolT.ItemBox = icons;
-        toolT.MenuBtn = UI("MenuBtn", top, 280, 0);
-        Kit.Set(toolT, "MenuCloseBtn", UI("MenuCloseBtn", menu, 280, 480));
-        toolT.BtnHint = UI("BtnHint", menu, 0, 200);
-        Kit.Set(toolT, "BtnHintClose", UI("BtnHintClose", hintpanel, 280, 480));
+        toolT.MenuBtn = Kit.Button(UI("MenuBtn", top, 280, 0), "NGUIManager.MenuDisp");
+        Kit.Set(toolT, "MenuCloseBtn", Kit.Button(UI("MenuCloseBtn", menu, 280, 480), "NGUIManager.MenuUnDisp"));
+        toolT.BtnHint = Kit.Button(UI("BtnHint", menu, 0, 200), "NGUIManager.HintDisp");
+        Kit.Set(toolT, "BtnHintClose", Kit.Button(UI("BtnHintClose", hintpanel, 280, 480), "NGUIManager.HintUnDisp"));
+        // The menu's support and share buttons.
+        string[] menubuttons = { "BtnReportPush", "MoreAppBtnPush", "BtnAsobiPush", "BtnLinePush", "ReviewPush" };
+        for (int i = 0; i < menubuttons.Length; i++)
+            Kit.Button(UI(menubuttons[i].Replace("Push", ""), menu, 0, 80 - 100 * i), "NGUIManager." + menubuttons[i]);
         Kit.Set(toolT, "HintCollider", hintcollider);
         var hintview = UI<AdWebViewHint>("HintView", root, 320, 1000);
         Kit.Set(hintview, "HintCollider", hintcollider);
@@ -232,9 +237,11 @@ public static class StageFrame
         toolB.RightBtn = UI("RightBtn", bottom, 270, 0);
         Kit.Box(toolB.LeftBtn, 80, 80);
         Kit.Box(toolB.RightBtn, 80, 80);
-        toolB.UpCloseBtn = UI("UpCloseBtn", bottom, 0, 0, false);
-        toolB.UpItemCloseBtn = UI("UpItemCloseBtn", bottom, 0, 0, false);
-        toolB.TextCloseBtn = UI("TextCloseBtn", bottom, 250, 60, false);
+        Kit.Button(toolB.LeftBtn, "NGUIManager.StageArrow", "LeftBtn");
+        Kit.Button(toolB.RightBtn, "NGUIManager.StageArrow", "RightBtn");
+        toolB.UpCloseBtn = Kit.Button(UI("UpCloseBtn", bottom, 0, 0, false), "NGUIManager.GimmicUnDisp");
+        toolB.UpItemCloseBtn = Kit.Button(UI("UpItemCloseBtn", bottom, 0, 0, false), "NGUIManager.GimmicItemUnDisp");
+        toolB.TextCloseBtn = Kit.Button(UI("TextCloseBtn", bottom, 250, 60, false), "NGUIManager.TextUnDisp");
         toolB.Text = UI<UILabel>("Text", bottom, 0, 60, false);
         string[] names = { "にこ", "鷹峰 あい", "" };
         toolB.NameText = new UILabel[3];
@@ -276,6 +283,9 @@ public static class StageFrame
                 films[i] = UI(row + i, rectangle, 0, 300 - 200 * i);
             Kit.Set(manager, row, films);
         }
+        string[] popupbuttons = { "SceneHome", "SceneSelect", "SceneRetry", "SceneNext" };
+        for (int i = 0; i < popupbuttons.Length; i++)
+            Kit.Button(UI(popupbuttons[i].Replace("Scene", "") + "Btn", rectangle, -240 + 160 * i, -400), "NGUIManager." + popupbuttons[i]);
 
         // Chapter cut-in (st1-st11), stage number, tutorial.
         if (System.Array.IndexOf(ChapterStages, Application.loadedLevelName) >= 0)
@@ -300,8 +310,9 @@ public static class StageFrame
             Kit.Shown.Add(pages[i]);
         }
         Kit.Set(tutorial, "BG", pages);
-        Kit.Set(tutorial, "RightBtn", UI("TutorialRightBtn", tutorial.gameObject, 270, 0));
-        Kit.Set(tutorial, "LeftBtn", UI("TutorialLeftBtn", tutorial.gameObject, -270, 0));
+        Kit.Set(tutorial, "RightBtn", Kit.Button(UI("TutorialRightBtn", tutorial.gameObject, 270, 0), "NGUITutorial.ArrowBtnPush", "RightBtn"));
+        Kit.Set(tutorial, "LeftBtn", Kit.Button(UI("TutorialLeftBtn", tutorial.gameObject, -270, 0), "NGUITutorial.ArrowBtnPush", "LeftBtn"));
+        Kit.Button(UI("TutorialCloseBtn", tutorial.gameObject, 270, 480), "NGUITutorial.Close");
         Kit.Shown.Add(tutorial.gameObject);
     }
 }

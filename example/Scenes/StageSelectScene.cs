@@ -27,10 +27,13 @@ public static class StageSelectScene
             Kit.Box(button, 150, 120, no == 1);
             sprite.color = no == 1 ? new Color(1, 1, 1, 1) : new Color(0.4f, 0.4f, 0.4f, 1);
             button.AddComponent<MyStageSelect>();
+            Kit.Button(button, "StageSelect.SelectSecene", "st" + no);
         }
         var right = Kit.Obj("RightBtn", root, 600, 150);
         var left = Kit.Obj("LeftBtn", root, 40, 150);
         left.SetActive(false);
+        Kit.Button(right, "StageSelect.MoveVectol", "RightBtn");
+        Kit.Button(left, "StageSelect.MoveVectol", "LeftBtn");
         var movebg = Kit.Obj("MoveBG", root, 320, 568, -5);
         movebg.SetActive(false);
         Kit.Set(select, "Stage", page);

@@ -26,7 +26,7 @@ public static class TitleScene
     }
 
     /// <summary>The card collection: MoviePopUp on its popup (it hides itself once the saved cards are shown),
-    /// the cards picture_1..3 (their colliders on once unlocked), the pictures, the picture popup and the cameras.</summary>
+    /// the cards picture_1..3 (their colliders on once unlocked), the pictures, the picture popup, their buttons and the cameras.</summary>
     private static void Cards(GameObject root)
     {
         var movie = Kit.Add<MoviePopUp>("MoviePopUp", root, 320, 568, -20);
@@ -40,6 +40,9 @@ public static class TitleScene
             Box(movie.CardSprite[i].gameObject, 160, 220, false);
         }
         movie.MovieBtn = Kit.Add<tk2dSprite>("MovieBtn", root, 560, 80, -1);
+        Kit.Button(movie.MovieBtn.gameObject, "MoviePopUp.MoviePopUpOn");
+        Kit.Button(Kit.Obj("MovieCloseBtn", movie.gameObject, 260, 480, -1), "MoviePopUp.MoviePopUpOff");
+        Kit.Button(Kit.Obj("PicturePopUpBtn", movie.gameObject, -260, 480, -1), "MoviePopUp.PicturePopUpOn");
         Kit.Shown.Add(movie.gameObject);
 
         movie.PictureUpObj = Kit.Obj("PictureUp", root, 320, 568, -30);
@@ -51,8 +54,10 @@ public static class TitleScene
             movie.PictureObj[i].SetActive(false);
             Kit.Shown.Add(movie.PictureObj[i]);
         }
+        Kit.Button(Kit.Obj("PictureCloseBtn", movie.PictureUpObj, 260, 480, -1), "MoviePopUp.PictureUpOff");
         movie.PictureUpObj.SetActive(false);
         movie.PicturePopUpObj = Kit.Add<UISprite>("PicturePopUp", root, 320, 568, -35).gameObject;
+        Kit.Button(Kit.Obj("PicturePopUpCloseBtn", movie.PicturePopUpObj, 260, 300, -1), "MoviePopUp.PicturePopUpOff");
         movie.PicturePopUpObj.SetActive(false);
         Kit.Shown.Add(movie.PicturePopUpObj);
 
