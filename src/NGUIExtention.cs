@@ -5,27 +5,15 @@ using UnityEngine;
 /// </summary>
 public static class NGUIExtention
 {
-	public static void SetColor(this UISprite sprite, float alpha)
+	public static void SetColor(this UIWidget widget, float alpha)
 	{
-		Color color	= sprite.color;
+		Color color	= widget.color;
 		color.a		= alpha;
-		sprite.color	= color;
+		widget.color	= color;
 	}
 
-	public static void SetColor(this UILabel label, float alpha)
+	public static void SetActive(this UIWidget widget, bool active)
 	{
-		Color color	= label.color;
-		color.a		= alpha;
-		label.color	= color;
-	}
-
-	public static void SetActive(this UISprite sprite, bool active)
-	{
-		sprite.gameObject.SetActive(active);
-	}
-
-	public static void SetActive(this UILabel label, bool active)
-	{
-		label.gameObject.SetActive(active);
+		widget.gameObject.SetActive(active);
 	}
 }
