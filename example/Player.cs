@@ -134,6 +134,7 @@ public static class Player
     /// one, is shown and enabled.</summary>
     public static void Press(string target, string arg)
     {
+        string key = Kit.Key(target, arg);
         string[] parts = target.Split('.');
         MonoBehaviour script = null;
         foreach (var go in Engine.AllObjects())
@@ -147,10 +148,9 @@ public static class Player
             arg == null ? Type.EmptyTypes : new[] { typeof(string) }, null);
         if (method == null)
         {
-            Engine.Report("there is no button " + target + (arg == null ? "" : " " + arg));
+            Engine.Report("there is no button " + key);
             return;
         }
-        string key = target + (arg == null ? "" : " " + arg);
         if (!Kit.Pressable(key))
         {
             Engine.Report(key + " can't be pressed now");
