@@ -385,14 +385,17 @@ public class GM_Base : Singleton<GM_Base> {
 		
 		yield return new WaitForSeconds(0.2f);
 		
-		// Assumes an AdManager exists, unlike Start, which checks for null.
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.BannerHide("下段バナー");
-		
-		// Ads are treated as on unless the "adenable" key is set to a value other than "adon".
-		if(PlayerPrefs.GetString("adenable", "adon") == "adon")
+		// As in Start, the ads are skipped if no AdManager exists.
+		if(Singleton<AdManager>.Instance != null)
 		{
-			Singleton<AdManager>.Instance.RectangleShow("クリア");
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.BannerHide("下段バナー");
+			
+			// Ads are treated as on unless the "adenable" key is set to a value other than "adon".
+			if(PlayerPrefs.GetString("adenable", "adon") == "adon")
+			{
+				Singleton<AdManager>.Instance.RectangleShow("クリア");
+			}
 		}
 
 		yield return new WaitForSeconds(0.2f);

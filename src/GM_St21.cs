@@ -147,13 +147,16 @@ public class GM_St21 : GM_Base
 		yield return new WaitForSeconds(0.4f);
 		// Both banners are hidden before the rectangle ad is shown, so the ad never sits alongside
 		// them.
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.BannerHide("下段バナー");
-		// Ads play unless the "adenable" preference has been set to something other than "adon"; a
-		// missing key counts as enabled.
-		if(PlayerPrefs.GetString("adenable","adon") == "adon")
+		if(Singleton<AdManager>.Instance != null)
 		{
-			Singleton<AdManager>.Instance.RectangleShow("クリア");
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.BannerHide("下段バナー");
+			// Ads play unless the "adenable" preference has been set to something other than "adon"; a
+			// missing key counts as enabled.
+			if(PlayerPrefs.GetString("adenable","adon") == "adon")
+			{
+				Singleton<AdManager>.Instance.RectangleShow("クリア");
+			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		Singleton<NGUIManager>.Instance.RectangleDisp();
@@ -181,11 +184,14 @@ public class GM_St21 : GM_Base
 			yield return null;
 		}
 		yield return new WaitForSeconds(0.2f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.BannerHide("下段バナー");
-		if(PlayerPrefs.GetString("adenable","adon") == "adon")
+		if(Singleton<AdManager>.Instance != null)
 		{
-			Singleton<AdManager>.Instance.RectangleShow("クリア");
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.BannerHide("下段バナー");
+			if(PlayerPrefs.GetString("adenable","adon") == "adon")
+			{
+				Singleton<AdManager>.Instance.RectangleShow("クリア");
+			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		Singleton<NGUIManager>.Instance.RectangleDisp();
@@ -221,11 +227,14 @@ public class GM_St21 : GM_Base
 			yield return null;
 		}
 		yield return new WaitForSeconds(0.2f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.BannerHide("下段バナー");
-		if(PlayerPrefs.GetString("adenable","adon") == "adon")
+		if(Singleton<AdManager>.Instance != null)
 		{
-			Singleton<AdManager>.Instance.RectangleShow("クリア");
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.BannerHide("下段バナー");
+			if(PlayerPrefs.GetString("adenable","adon") == "adon")
+			{
+				Singleton<AdManager>.Instance.RectangleShow("クリア");
+			}
 		}
 		yield return new WaitForSeconds(0.2f);
 		Singleton<NGUIManager>.Instance.RectangleDisp();
@@ -244,11 +253,14 @@ public class GM_St21 : GM_Base
 		// There is no fade here; the wait simply stands in for the others' fade time before the
 		// clear screen appears.
 		yield return new WaitForSeconds(1.8f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.BannerHide("下段バナー");
-		if(PlayerPrefs.GetString("adenable","adon") == "adon")
+		if(Singleton<AdManager>.Instance != null)
 		{
-			Singleton<AdManager>.Instance.RectangleShow("クリア");
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.BannerHide("下段バナー");
+			if(PlayerPrefs.GetString("adenable","adon") == "adon")
+			{
+				Singleton<AdManager>.Instance.RectangleShow("クリア");
+			}
 		}
 		Singleton<NGUIManager>.Instance.RectangleDisp();
 	}

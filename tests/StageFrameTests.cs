@@ -332,6 +332,17 @@ public class StageFrameTests : Play
     }
 
     [Fact]
+    public void WithoutAnAdManagerTheClearStillShowsThePopup()
+    {
+        Start();
+        Object.Destroy(Obj("AdManager"));
+        Clear();
+        Do("wait 2.5");
+        Assert.True(Obj("ClearPopup").activeSelf);
+        Assert.False(Obj("FeadBG").activeSelf);
+    }
+
+    [Fact]
     public void ClearNeverLowersTheSavedStageAndNeedsAdsOnForTheRectangle()
     {
         Start("ClearStageNo 9", "adenable adoff");
