@@ -110,7 +110,8 @@ public class GM_St19 : GM_Base
 
 
 		// Taps on the faucet, vase, side buttons and item box are blocked for the four one-second
-		// phases (about 4 s in all). At the end only the vase collider and the item box come back.
+		// phases (about 4 s in all). At the end the vase collider, the side buttons and the item
+		// box come back; the faucet stays off.
 		FaucetObj.collider2D.enabled = false;
 		VaseObj.collider2D.enabled = false;
 		VaseUpObj[0].SetActive(false);
@@ -185,6 +186,7 @@ public class GM_St19 : GM_Base
 			yield return null;
 		}
 		VaseObj.collider2D.enabled = true;
+		toolB.StageArrowChange();
 		ItemBoxColliderTrue();
 
 	}

@@ -49,7 +49,9 @@ public class Stage19Tests : Play
         Room("RightBtn", 1);
         Do("press NGUIManager.UseItem ItemBox0", "tap Faucet", "wait 3.9");
         Assert.False(Obj("Vase").GetComponent<Collider2D>().enabled);
-        Do("wait 0.2", "tap Vase", "tap Item2");
+        Do("wait 0.3");
+        Assert.True(GM.toolB.LeftBtn.activeSelf);
+        Do("tap Vase", "tap Item2");
         Assert.Equal(16, Line);
         Close();
         Room("LeftBtn", 2);
