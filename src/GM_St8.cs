@@ -129,7 +129,7 @@ public class GM_St8 : GM_Base
 		}
 
 		//アイテム取得文が終了したらボックスコライダー有効
-		if(OldTextNo == 17 || OldTextNo == 150 || OldTextNo == 152)
+		if(OldTextNo == 5 || OldTextNo == 17 || OldTextNo == 150 || OldTextNo == 152)
 		{
 			ItemBoxColliderTrue();
 		}
@@ -212,7 +212,7 @@ public class GM_St8 : GM_Base
 		//アイテムボックスのタッチ無効
 		ItemBoxColliderFlase();
 		// Hides the close button and item box during the 0.5 s wait, so the view can't be left in
-		// the middle of the animation.
+		// the middle of the animation. Closing line 5 closes the view and brings the item box back.
 		toolB.UpCloseBtn.SetActive(false);
 		yield return new WaitForSeconds(0.5f);
 

@@ -63,6 +63,8 @@ public class Stage8Tests : Play
         Do("tap ShipTop", "tap ShipTop", "tap ShipTop", "tap ShipTop", "tap ShipTop", "wait 0.6");
         Assert.Equal(5, Line);
         Assert.True(Obj("Item1").GetComponent<Collider2D>().enabled);
+        Close();
+        Assert.True(Obj("ItemBox0").GetComponent<Collider2D>().enabled);
     }
 
     [Fact]
