@@ -224,4 +224,15 @@ public class ProCollision : MonoBehaviour
 			no = int.Parse(c.gameObject.name.Substring(c.gameObject.name.Length - 1));
 		}
 	}
+
+	//当たり判定から出た時
+	void OnTriggerExit2D(Collider2D c)
+	{
+		// Leaving the slot last entered unsets the piece, so a release away from every slot sends
+		// it back.
+		if (c.gameObject == Col[no])
+		{
+			TriggerFlg = false;
+		}
+	}
 }

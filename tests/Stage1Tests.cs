@@ -77,9 +77,11 @@ public class Stage1Tests : Play
     }
 
     [Fact]
-    public void AFullSlotSendsAPieceBackResetEmptiesThemAndAWrongAnswerTakes91And92()
+    public void APieceDraggedAcrossASlotOrOntoAFullOneGoesBackResetEmptiesThemAndAWrongAnswerTakes91And92()
     {
         ToThePuzzle();
+        Do("drag Pro1 240 900", "wait 0.6");
+        Assert.Equal("", ((GM_St1)GM).coffeeclear[1]);
         Arrange(0, 1, 2);
         Do("drag Pro3 400 700", "wait 0.6", "drag Pro3 560 700");
         Assert.True(Obj("CoffeeOkBtn").GetComponent<Collider2D>().enabled);

@@ -119,7 +119,7 @@ public class Stage20Tests : Play
     }
 
     [Fact]
-    public void APieceDroppedOutsideTheSlotsEasesBack()
+    public void APieceDroppedOutsideTheSlotsOrDraggedAcrossOneEasesBack()
     {
         Load("st20");
         Puzzle();
@@ -130,6 +130,10 @@ public class Stage20Tests : Play
         Assert.Equal(start, Obj("Piece1").transform.position);
         Assert.All(Slots, s => Assert.Equal("", s));
         Assert.True(On("Col0"));
+        Vector3 col = Obj("Col0").transform.position;
+        Do("drag Piece1 " + (int)col.x + " " + (int)(col.y + 300), "wait 0.6");
+        Assert.Equal(start, Obj("Piece1").transform.position);
+        Assert.All(Slots, s => Assert.Equal("", s));
     }
 
     [Fact]

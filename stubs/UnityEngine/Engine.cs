@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -535,6 +536,8 @@ namespace UnityEngine
                         entered.Add(pair);
                 }
             }
+            // A pair that no longer overlaps while both colliders are still on has exited.
+            var exited = contacts.Where(p => !now.Contains(p) && live.Contains(p.Key) && live.Contains(p.Value)).ToList();
             contacts = now;
             foreach (var pair in entered)
             {
@@ -542,6 +545,11 @@ namespace UnityEngine
                     continue;
                 Send(pair.Key.gameObject, "OnTriggerEnter2D", pair.Value);
                 Send(pair.Value.gameObject, "OnTriggerEnter2D", pair.Key);
+            }
+            foreach (var pair in exited)
+            {
+                Send(pair.Key.gameObject, "OnTriggerExit2D", pair.Value);
+                Send(pair.Value.gameObject, "OnTriggerExit2D", pair.Key);
             }
         }
     }
