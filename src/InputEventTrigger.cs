@@ -53,13 +53,12 @@ public class InputEventTrigger : MonoBehaviour
 		Vector3 pos = viewcamera.ScreenToWorldPoint(Input.mousePosition);
 		// OverlapPoint checks any collider first; the raycast then takes the first hit on
 		// taplayers, so a tap on an object outside those layers can still trigger a taplayers
-		// object lying below it.
+		// object under the same point.
 		Collider2D col = Physics2D.OverlapPoint(pos);
 		
 		if (col != null){									
-			// Casts downward from the tap point, so a hit object need not contain the tap point
-			// itself.
-			RaycastHit2D hit = Physics2D.Raycast(pos, -Vector2.up, Mathf.Infinity, (int)taplayers);		
+			// A ray with no direction hits only objects that contain the tap point itself.
+			RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, Mathf.Infinity, (int)taplayers);		
 			if (hit) {											
 				if(Input.GetMouseButtonDown(0)){
 					ButtonDown(hit.transform);
@@ -86,7 +85,7 @@ public class InputEventTrigger : MonoBehaviour
 			Collider2D col = Physics2D.OverlapPoint(pos);
 			
 			if(col != null){			
-				RaycastHit2D hit = Physics2D.Raycast(pos, -Vector2.up, Mathf.Infinity, (int)taplayers);								
+				RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, Mathf.Infinity, (int)taplayers);								
 				if (hit) {					
 					if(touchInfo.phase == TouchPhase.Began){
 						ButtonDown(hit.transform);

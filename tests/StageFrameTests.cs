@@ -30,6 +30,14 @@ public class StageFrameTests : Play
     }
 
     [Fact]
+    public void ATapAboveADoorIsNotATapOnIt()
+    {
+        Start();
+        Do("tap ItemBox0");
+        Assert.Equal(-1, Line);
+    }
+
+    [Fact]
     public void RoomObjectsShowTheirLines()
     {
         Start();

@@ -83,9 +83,9 @@ namespace UnityEngine
             get { return new Vector2(1, 1); }
         }
 
-        public static Vector2 up
+        public static Vector2 zero
         {
-            get { return new Vector2(0, 1); }
+            get { return new Vector2(0, 0); }
         }
 
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
@@ -97,11 +97,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d)
         {
             return new Vector2(a.x * d, a.y * d);
-        }
-
-        public static Vector2 operator -(Vector2 a)
-        {
-            return new Vector2(-a.x, -a.y);
         }
 
         public static implicit operator Vector2(Vector3 v)
