@@ -55,9 +55,10 @@ public class AdWebViewHint : MonoBehaviour {
 
 	//HTML読み込み
 	public void HintView(int StageNo){
-		// A new web view object is created on every call, even after isinit has blocked further
-		// setup.
-		webViewObjectHint = new GameObject("webViewObjectHint").AddComponent<WebViewObject>();
+		// The web view object is created once; a later call keeps the view already loaded.
+		if(webViewObjectHint == null){
+			webViewObjectHint = new GameObject("webViewObjectHint").AddComponent<WebViewObject>();
+		}
 
 		if (webViewObjectHint != null && isinit == false) {
 			try {

@@ -289,7 +289,10 @@ public class StageFrameTests : Play
         Start("hash abc", "adenable adoff");
         Assert.True(Reported("web view loads http://127.0.0.1//hint.php?os=android&stage=4&adenable=adoff"));
         Assert.True(Reported("web view margins 0,136,0,0"));
+        Obj("HintView").GetComponent<AdWebViewHint>().HintShow(4);
         Do("press NGUIManager.MenuDisp", "press NGUIManager.HintDisp");
+        var view = Assert.Single(Engine.AllObjects(), g => g.name == "webViewObjectHint").GetComponent<WebViewObject>();
+        Assert.True(view.visible);
         Assert.True(Obj("HintPanel").activeSelf);
         Assert.True(Obj("HintCollider").activeSelf);
         Assert.False(Obj("MenuCloseBtn").activeSelf);
