@@ -10,8 +10,8 @@ public class DestroyMyself : MonoBehaviour
 
     private void Start()
     {
-        // Removes this component only, not its game object, after 0.2 seconds.
-        Destroy(this, 0.2f);
+        // Removes its game object after 0.2 seconds.
+        Destroy(gameObject, 0.2f);
     }
 
     private void Update()

@@ -4,13 +4,14 @@ using Xunit;
 public class TitleTests : Play
 {
     [Fact]
-    public void TitlePlaysMusicFadesOutAndAsksTheAdPackage()
+    public void TitlePlaysMusicFadesOutRemovesLoadingAndAsksTheAdPackage()
     {
         Load("Title");
         Assert.True(Reported("sound タイトル"));
         Assert.False(Reported("ad package asked"));
         Do("wait 0.35");
         Assert.False(Obj("FeadOutBG").activeSelf);
+        Assert.Null(Player.Find("Loading"));
         Assert.True(Reported("ad package asked"));
     }
 
