@@ -43,11 +43,14 @@ public class St7_BoxBtn : MonoBehaviour
 
     
     /// <summary>
-    /// Dragging off the box counts as a release, so GM.MouseUp may be sent twice if the pointer
-    /// then is released.
+    /// Dragging off the box while it is pressed (its flag up) counts as a release, so GM.MouseUp
+    /// may be sent twice if the pointer then is released. A pointer leaving it unpressed sends
+    /// nothing.
     /// </summary>
     private void OnMouseExit()
     {
+        if (Flag.sprite != FlagObj[1]) return;
+
         //旗の切り替え
         Flag.sprite = FlagObj[0];
 
