@@ -111,7 +111,7 @@ public class GM_St15 : GM_Base {
 			// pour from being armed too early.
 			BoxCoverObj.collider2D.enabled = true;
 		}
-		if((OldTextNo == 188) || (OldTextNo == 190) || (OldTextNo == 194)) {
+		if((OldTextNo == 189) || (OldTextNo == 191) || (OldTextNo == 194)) {
 			ItemBoxColliderTrue();
 		}
 	}

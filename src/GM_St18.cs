@@ -104,7 +104,7 @@ public class GM_St18 : GM_Base
 			NGUIManager.Instance.GimmicItemUpCollider.SetActive(true);
 			NGUIManager.Instance.TextDisp(209,1);			
 		}
-		if(OldTextNo == 196 || OldTextNo == 208){
+		if(OldTextNo == 196 || OldTextNo == 209){
 			ItemBoxColliderTrue();
 		}
 
