@@ -118,7 +118,7 @@ public class GM_St17 : GM_Base
 	}
 	/// <summary>
 	/// Two one-second fades with a one-second pause between. CandleObj 0/3 fade out while 1/4 fade
-	/// in, then 1/2 fade out while 4/5 and the key fade in. The key collider is enabled only after
+	/// in, then 1/4 fade out while 2/5 and the key fade in. The key collider is enabled only after
 	/// the second fade, so the key cannot be taken while it is still invisible.
 	/// </summary>
 	private IEnumerator CandleAnimation () {
@@ -148,8 +148,8 @@ public class GM_St17 : GM_Base
 			float alpha = Mathf.Lerp(1.0f, 0.0f,(diff / interval));
 			float alpha1 = Mathf.Lerp(0, 1.0f,(diff / interval));
 			CandleObj[1].SetColor(alpha);
-			CandleObj[2].SetColor(alpha);
-			CandleObj[4].SetColor(alpha1);
+			CandleObj[4].SetColor(alpha);
+			CandleObj[2].SetColor(alpha1);
 			CandleObj[5].SetColor(alpha1);
 			Item[3].SetColor(alpha1);
 			DummyItem3Obj.SetColor(alpha1);

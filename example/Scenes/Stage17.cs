@@ -27,7 +27,7 @@ public static class Stage17
         var poster = StageFrame.CloseUp("Poster");
         var star = StageFrame.Gimmick("Star", poster).gameObject;
 
-        // The candles: two flames (the second is the tap spot), the candle sprites that fade in turn ([1], [4], [5] start
+        // The candles: two flames (the second is the tap spot), the candle sprites that fade in turn ([1], [2], [4], [5] start
         // unseen), and the key that fades in with them.
         var candle = StageFrame.CloseUp("Candle");
         var fire1 = StageFrame.Gimmick("CandleFire", candle).GetComponent<SpriteRenderer>();
@@ -39,7 +39,7 @@ public static class Stage17
         for (int i = 0; i < 6; i++)
         {
             candles[i] = Kit.Sprite("Candle" + i, candle, i < 3 ? -at.x : at.x, at.y - 120, -0.5f - 0.1f * (i % 3));
-            if (i == 1 || i == 4 || i == 5)
+            if (i != 0 && i != 3)
                 candles[i].SetColor(0);
         }
         var item3 = StageFrame.Gimmick("Item3", candle).GetComponent<SpriteRenderer>();
