@@ -152,9 +152,8 @@ public class MoviePopUp : MonoBehaviour {
 	/// </summary>
 	public void CardGetAction()
 	{
-		// With a cap of 4 the count can still reach 5, writing "Card4" and "Card5", which no card
-		// checks.
-		if(CardGetCnt<=4)
+		// The count stops at the number of cards, so only "Card1" to "Card3" are written.
+		if(CardGetCnt<CardSprite.Length)
 		{
 			CardGetCnt = PlayerPrefs.GetInt("CardGetCnt");
 			CardGetCnt++;
