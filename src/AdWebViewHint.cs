@@ -83,7 +83,8 @@ public class AdWebViewHint : MonoBehaviour {
 					webViewObjectHint.SetMargins(0, height, 0, 0);
 				}catch(System.Exception){}
 			
-			} catch (System.Exception) {
+			} catch (System.Exception e) {
+				Debug.LogWarning("エラー : "+e.Message);
 			}
 		}
 	}
