@@ -87,7 +87,7 @@ public class GM_St17 : GM_Base
 			NGUIManager.Instance.GimmicItemUpCollider.SetActive(true);
 			NGUIManager.Instance.TextDisp(202,1);			
 		}		
-		if(OldTextNo == 201||OldTextNo == 203){
+		if(OldTextNo == 202||OldTextNo == 204){
 			ItemBoxColliderTrue();
 		}
 
